@@ -105,7 +105,8 @@ namespace UnityEngine
     // Seeded the same on every start, so that a run with the same input repeats.
     public static class Random
     {
-        static readonly System.Random random = new System.Random(1);
+        static System.Random random = new System.Random(1);
+        public static void InitState(int seed) => random = new System.Random(seed);
         public static int Range(int min, int max) => random.Next(min, max);
         public static float value => (float)random.NextDouble();
     }
