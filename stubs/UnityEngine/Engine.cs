@@ -108,10 +108,9 @@ namespace UnityEngine
             touching = now;
         }
 
-        static Camera camera => Running<Camera>().FirstOrDefault();
-
         static void Visibility()
         {
+            var camera = Running<Camera>().FirstOrDefault();
             if (camera == null) return;
             foreach (var r in Running<Renderer>().ToList())
             {
@@ -127,6 +126,7 @@ namespace UnityEngine
         {
             var grid = Enumerable.Range(0, rows).Select(_ => new string(' ', columns).ToCharArray()).ToArray();
             var below = new StringBuilder();
+            var camera = Running<Camera>().First();
             foreach (var r in Running<Renderer>().Where(r => camera.Sees(r.transform.position)))
             {
                 var p = camera.WorldToViewportPoint(r.transform.position);
