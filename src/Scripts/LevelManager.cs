@@ -30,7 +30,7 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(1);
         uIManager.messageUI.text = "Press Space/Fire Button to Shot";
         uIManager.shot = true;
-        while(!Input.GetKeyDown(KeyCode.Space)){
+        while(!(Input.GetButtonDown("Jump") || Input.GetButtonDown("Fire1") || Input.GetButtonDown("Fire2") || Input.GetButtonDown("Fire3"))){
             yield return null;
         }
         yield return new WaitForSeconds(1);

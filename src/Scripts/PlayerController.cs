@@ -98,11 +98,11 @@ public class PlayerController : MonoBehaviour
     }
     private IEnumerator countKeyUp(){
         var count = 0f;
-        while(!Input.GetKey(KeyCode.Space) && count < barrierLag){
+        while(!(Input.GetButton("Jump") || Input.GetButton("Fire1") || Input.GetButton("Fire2") || Input.GetButton("Fire3")) && count < barrierLag){
             count += Time.deltaTime;
             yield return null;
         }
-        while(!Input.GetKey(KeyCode.Space) && uIManager.barrierPower < uIManager.barrierPowerMax){
+        while(!(Input.GetButton("Jump") || Input.GetButton("Fire1") || Input.GetButton("Fire2") || Input.GetButton("Fire3")) && uIManager.barrierPower < uIManager.barrierPowerMax){
             uIManager.barrierPower += Time.deltaTime*barrierRecoverRate;
             if(uIManager.barrierPower > uIManager.barrierPowerMax){
                 uIManager.barrierPower = uIManager.barrierPowerMax;
@@ -114,11 +114,11 @@ public class PlayerController : MonoBehaviour
     }
     private IEnumerator countKeyDown(){
         var count = 0f;
-        while(Input.GetKey(KeyCode.Space) && count < barrierLag){
+        while((Input.GetButton("Jump") || Input.GetButton("Fire1") || Input.GetButton("Fire2") || Input.GetButton("Fire3")) && count < barrierLag){
             count += Time.deltaTime;
             yield return null;
         }
-        while(Input.GetKey(KeyCode.Space) && uIManager.barrierPower > 0){
+        while((Input.GetButton("Jump") || Input.GetButton("Fire1") || Input.GetButton("Fire2") || Input.GetButton("Fire3")) && uIManager.barrierPower > 0){
             if(!barrierOn){
                 barrierOn = true;
                 barrier.SetActive(true);

@@ -179,6 +179,7 @@ namespace UnityEngine
         public static bool anyKeyDown => down.Count > 0;
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static bool GetButton(string button) => held.Contains(buttons[button]);
         public static bool GetButtonDown(string button) => down.Contains(buttons[button]);
         public static bool GetButtonUp(string button) => up.Contains(buttons[button]);
 

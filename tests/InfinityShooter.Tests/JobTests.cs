@@ -58,7 +58,7 @@ public class JobTests
     }
 
     [Fact]
-    public void HoldingSpaceRaisesTheBarrierThatDrainsAndRecoversAfterRelease()
+    public void HoldingSpaceOrFireRaisesTheBarrierThatDrainsAndRecoversAfterRelease()
     {
         var ui = Play.Start();
         var barrier = Play.Fighter.GetComponent<PlayerController>().barrier;
@@ -74,6 +74,9 @@ public class JobTests
         Assert.Equal("026/030", ui.barrierUI.text);
         Play.For(1);
         Assert.Equal("030/030", ui.barrierUI.text);
+        Input.Press(KeyCode.LeftShift);
+        Play.For(0.7f);
+        Assert.True(barrier.activeSelf);
     }
 
     [Fact]
@@ -87,10 +90,10 @@ public class JobTests
     }
 
     [Fact]
-    public void SpaceAtThePromptBringsTheTutorialWavesThenEndlessFormations()
+    public void FireAtThePromptBringsTheTutorialWavesThenEndlessFormations()
     {
         var ui = Play.Start();
-        Play.Hold(KeyCode.Space);
+        Play.Hold(KeyCode.LeftAlt);
         Play.For(1.1f);
         Assert.Equal(3, ui.enemyNum);
         Assert.True(Play.Fight(() => ui.bossNum == 1));
