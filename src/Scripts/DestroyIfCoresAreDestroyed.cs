@@ -24,7 +24,7 @@ public class DestroyIfCoresAreDestroyed : MonoBehaviour
     }
     public void killMyself(){
         if(cores.Length>1){
-            GameObject ex = Instantiate(this.explosion) as GameObject;
+            GameObject ex = Instantiate(this.explosion);
             ex.transform.position = transform.position;
             uIManager.setScore(score,transform.position);
         }
@@ -39,7 +39,7 @@ public class DestroyIfCoresAreDestroyed : MonoBehaviour
         Destroy(this.gameObject);
     }
     void putItem(int n){
-        GameObject i = Instantiate(item[n]) as GameObject;
+        GameObject i = Instantiate(item[n]);
         i.transform.position = transform.position;
     }
 }

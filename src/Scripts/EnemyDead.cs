@@ -27,7 +27,7 @@ public class EnemyDead : MonoBehaviour
         }
     }
     public void killMyself(){
-        GameObject ex = Instantiate(this.explosion) as GameObject;
+        GameObject ex = Instantiate(this.explosion);
         ex.transform.position = transform.position;
         if(parent){
             DestroyIfCoresAreDestroyed p = parent.GetComponent<DestroyIfCoresAreDestroyed>();

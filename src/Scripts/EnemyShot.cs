@@ -37,7 +37,7 @@ public class EnemyShot : MonoBehaviour
     }
     private IEnumerator shootAShot(){
         if(Random.value>baseShotRate && uIManager.enemyShotNum < Mathf.FloorToInt(uIManager.enemyShotMax) && player){
-               GameObject bullet = Instantiate(shot) as GameObject;
+               GameObject bullet = Instantiate(shot);
                bullet.transform.position = transform.position;
         }
         var wait = baseDuration;

@@ -35,7 +35,7 @@ public class LevelManager : MonoBehaviour
         }
         yield return new WaitForSeconds(1);
         uIManager.messageUI.text = string.Empty;
-        GameObject EnemyFormation = Instantiate(formations[3]) as GameObject;
+        GameObject EnemyFormation = Instantiate(formations[3]);
         enemySet = EnemyFormation.GetComponent<EnemySet>();
         enemySet.setEnemy(4);
         yield return new WaitForSeconds(1);
@@ -55,7 +55,7 @@ public class LevelManager : MonoBehaviour
         }
         yield return new WaitForSeconds(1);
         uIManager.messageUI.text = string.Empty;
-        EnemyFormation = Instantiate(formations[0]) as GameObject;
+        EnemyFormation = Instantiate(formations[0]);
         enemySet = EnemyFormation.GetComponent<EnemySet>();
         enemySet.setEnemy(3);
         yield return new WaitForSeconds(1);
@@ -118,7 +118,7 @@ public class LevelManager : MonoBehaviour
                 }
             }
             lastSet = rndInt;
-            GameObject EnemyFormation = Instantiate(formations[rndInt]) as GameObject;
+            GameObject EnemyFormation = Instantiate(formations[rndInt]);
             enemySet = EnemyFormation.GetComponent<EnemySet>();
             setNum += enemySet.setEnemy(num-setNum);
             yield return new WaitForSeconds(3);

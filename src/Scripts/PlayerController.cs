@@ -64,7 +64,7 @@ public class PlayerController : MonoBehaviour
             if(Input.GetButtonUp("Jump") || Input.GetButtonUp("Fire1") || Input.GetButtonUp("Fire2") || Input.GetButtonUp("Fire3")){
                 StartCoroutine(countKeyUp());
                 if(uIManager.shotNum > 0 && shotCount<=0){
-                    GameObject bullet = Instantiate(shot) as GameObject;
+                    GameObject bullet = Instantiate(shot);
                     bullet.transform.position = transform.position+new Vector3(0,shotRadius,0);
                     ShotController bulletProperty = bullet.GetComponent<ShotController>();
                     bulletProperty.setDirection(this.gameObject);
@@ -86,7 +86,7 @@ public class PlayerController : MonoBehaviour
     }
     void OnCollisionEnter2D(Collision2D col){
         if(col.gameObject.CompareTag("Shot")|| col.gameObject.CompareTag("Enemy")||col.gameObject.CompareTag("EnemyShot")){
-            GameObject ex = Instantiate(this.playerExplosion) as GameObject;
+            GameObject ex = Instantiate(this.playerExplosion);
             ex.transform.position = transform.position;
             uIManager.gameOver = true;
             uIManager.messageUI.text = "Game Over\nPress Enter to Retry";
