@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DestroyIfItBecomesInvisible : MonoBehaviour
 {
-    bool flag;
+    bool visible;
     UIManager uIManager;
     // Start is called before the first frame update
     void Start()
@@ -11,19 +11,19 @@ public class DestroyIfItBecomesInvisible : MonoBehaviour
         uIManager = UI.GetComponent<UIManager>();
     }
     private void OnBecameInvisible(){
-        if(flag){
+        if(visible){
             Invoke("DestroyMyself",0.1f);
-            flag = false;
+            visible = false;
         }
     }
     
     private void OnBecameVisible(){
-        if(!flag){
-            flag = true;
+        if(!visible){
+            visible = true;
         }
     }
     private void DestroyMyself(){
-        if(!flag){
+        if(!visible){
             if(gameObject.tag == "Enemy"){
                 uIManager.enemyNum--;
             }

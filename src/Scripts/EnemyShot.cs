@@ -9,7 +9,7 @@ public class EnemyShot : MonoBehaviour
     public GameObject shot;
     GameObject player;
     UIManager uIManager;
-    private bool flag;
+    private bool becameVisible;
     // Start is called before the first frame update
     void Start()
     {
@@ -25,7 +25,7 @@ public class EnemyShot : MonoBehaviour
         
     }
     private IEnumerator waitStart(){
-        while(!flag){
+        while(!becameVisible){
             yield return null;
         }
         var wait = Random.value * baseDuration;
@@ -48,8 +48,8 @@ public class EnemyShot : MonoBehaviour
         StartCoroutine("shootAShot");
     }
     void OnBecameVisible(){
-        if(!flag){
-            flag = true;
+        if(!becameVisible){
+            becameVisible = true;
         }
     }
 }
