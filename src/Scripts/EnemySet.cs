@@ -13,26 +13,26 @@ public class EnemySet : MonoBehaviour
     public int setEnemy(int n){
         GameObject UI = GameObject.FindWithTag("GameController");
         uIManager = UI.GetComponent<UIManager>();
-        int inum = 0;
+        int setNum = 0;
         switch(SetType){
             case 0:
-                inum = ((n-1)/2)*2+1;
+                setNum = ((n-1)/2)*2+1;
                 break;
             case 1:
-                inum = (n/2)*2;
-                if(inum == 0){
-                    inum = 1;
+                setNum = (n/2)*2;
+                if(setNum == 0){
+                    setNum = 1;
                 }
                 break;
             case 2:
-                inum = n;
+                setNum = n;
                 break;
         }
-        if(inum>enemies.Length){
-            inum = enemies.Length;
+        if(setNum>enemies.Length){
+            setNum = enemies.Length;
         }
-        uIManager.enemyNum += inum;
-        for(int i=0;i<inum;i++){
+        uIManager.enemyNum += setNum;
+        for(int i=0;i<setNum;i++){
             enemies[i].SetActive(true);
             if(enemies[i].GetComponent<MoveForward>()){
                 enemies[i].GetComponent<MoveForward>().moveVec = moveVec;
@@ -40,7 +40,7 @@ public class EnemySet : MonoBehaviour
             enemies[i].transform.parent = null;
         }
         Invoke("killMyself",0.1f);
-        return inum;
+        return setNum;
     }
     void killMyself(){
         Destroy(this.gameObject);
