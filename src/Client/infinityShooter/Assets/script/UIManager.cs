@@ -99,13 +99,13 @@ public class UIManager : MonoBehaviour
     }
 
     //オブジェクト上で増減を表示する
-    public void setFloatText(string strings, Vector3 pos)
+    public void setFloatText(string text, Vector3 pos)
     {
         var newScoreUI = Instantiate(scoreValue);
         var newScoreRect = newScoreUI.GetComponent<RectTransform>();
         newScoreUI.transform.SetParent(canvas.transform, false);
         var newScoreText = newScoreUI.GetComponent<Text>();
-        newScoreText.text = strings;
+        newScoreText.text = text;
         var viewportPos = _mainCamera.WorldToViewportPoint(pos);
         var newVec = new Vector3(
             ((viewportPos.x - 0.5f) * canvasRect.sizeDelta.x),
