@@ -83,7 +83,7 @@ public class CarryBossEnemies : MonoBehaviour
     }
     private IEnumerator moveBosses(){
         while(this.transform.position.y>Goal){
-            this.transform.position += new Vector3(0,-1,0)*speed*Time.deltaTime;
+            this.transform.position += Vector3.down*speed*Time.deltaTime;
             yield return null;
         }
         this.transform.position = new Vector3(0,Goal,0);
